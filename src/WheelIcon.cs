@@ -49,6 +49,7 @@ namespace PinSelect {
 		public Bitmap flip(Bitmap source, bool vertical, bool horizontal) {
 			BufferedBitmap srcData = new BufferedBitmap(source);
 			BufferedBitmap destData = new BufferedBitmap(source.Height, source.Width, source.PixelFormat);
+			destData.Bitmap.SetResolution(source.HorizontalResolution, source.VerticalResolution); /* a new bitmap has no resolution under Mono, and fixSize copies it */
 			srcData.LockBitmap();
 			destData.LockBitmap();
 
