@@ -19,10 +19,10 @@ namespace PinSelect {
 			try {
 				if (image != null) image.Dispose();
 				for (int i=0;i<8;i++) filenames[i] = "";
-				if (System.IO.File.Exists(mediaPath+@"Front\"+mediaName+".jpg")) filenames[0] = mediaPath+@"Front\"+mediaName+".jpg";
-				if (System.IO.File.Exists(mediaPath+@"Back\"+mediaName+".jpg")) filenames[1] = mediaPath+@"Back\"+mediaName+".jpg";
+				if (System.IO.File.Exists(mediaPath+"Front/"+mediaName+".jpg")) filenames[0] = mediaPath+"Front/"+mediaName+".jpg";
+				if (System.IO.File.Exists(mediaPath+"Back/"+mediaName+".jpg")) filenames[1] = mediaPath+"Back/"+mediaName+".jpg";
 				for (int i=2;i<8;i++) {
-					string temp = mediaPath+@"Inside"+i+@"\"+mediaName+".jpg";
+					string temp = mediaPath+@"Inside"+i+"/"+mediaName+".jpg";
 					if (System.IO.File.Exists(temp)) filenames[i] = temp;
 				}
 				/* search first image */

@@ -20,6 +20,10 @@ namespace PinSelect
         internal BackBox backBox = null;
         Bitmap playfieldPic = null;
         bool sortByYear;
+        bool rotateToRight;
+        internal List<Filter> filters = null;   // the filter menu's entries while it is open
+        internal int filterIndex;
+        internal bool flyerView = false;
 
         public MainScreen()
         {
@@ -38,7 +42,7 @@ namespace PinSelect
 
             Rectangle screen = Screen.PrimaryScreen.Bounds;
             Bounds = screen;
-            bool rotateToRight = readInt("PinSelect", "RotateToRight") == 1;
+            rotateToRight = readInt("PinSelect", "RotateToRight") == 1;
             WheelIcon.setRatio(screen.Width, screen.Height);
             BigBangBar.setRatio(screen.Width, screen.Height);
             BigBangBar.vpWheelImagePath = ini.IniReadValue("Visual Pinball", "WheelImagePath");
@@ -93,6 +97,7 @@ namespace PinSelect
                 playfieldPic = null;
             }
             playfieldPicBox.Image = playfieldPic;
+            playfieldPicBox.Invalidate();
             if (oldPic != null)
                 oldPic.Dispose();
             if (backBox != null)
@@ -114,14 +119,180 @@ namespace PinSelect
 
         private void playfieldPicBox_Paint(object sender, PaintEventArgs e)
         {
-            if (games.Count > 0)
+            if (games.Count > 0 && !flyerView)
                 BigBangBar.draw(e.Graphics);
+            if (filters != null)
+                drawFilterMenu(e.Graphics);
         }
 
         internal void MainScreen_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode == Keys.Escape)
+            if (filters != null)
+                filterMenuKey(e.KeyCode);
+            else if (flyerView)
+                flyerKey(e.KeyCode);
+            else if (e.KeyCode == Keys.Escape)
                 Close();
+            else if (games.Count == 0)
+                return;
+            else if (e.KeyCode == Keys.Right || e.KeyCode == Keys.Left)
+                step(e.KeyCode == Keys.Left);
+            else if (e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z)
+                jump((char)e.KeyCode);
+            else if (e.KeyCode == Keys.Up)
+                openFilterMenu();
+            else if (e.KeyCode == Keys.Down)
+                flyerView = Flyer.load(games[selectedIndex].mediaName);
+        }
+
+        /// <summary>
+        /// Selects the next table, or the previous one, wrapping round the list.
+        /// </summary>
+        private void step(bool left)
+        {
+            selectedIndex = (selectedIndex + (left ? games.Count - 1 : 1)) % games.Count;
+            BigBangBar.updatePositions(left);
+            BigBangBar.loadNextIcon(selectedIndex, left, games);
+            showTable();
+        }
+
+        /// <summary>
+        /// Selects the first table whose name starts with the letter; no such table, no change.
+        /// </summary>
+        private void jump(char letter)
+        {
+            int index = Database.getGameIndexByCharacter(letter, games);
+            if (index < 0)
+                return;
+            selectedIndex = index;
+            BigBangBar.loadAllIcons(selectedIndex, games);
+            showTable();
+        }
+
+        private void openFilterMenu()
+        {
+            filters = new List<Filter>();
+            addFilter("All", 6);
+            addFilter("Visual Pinball tables", 2);
+            addFilter("Future Pinball tables", 3);
+            addFilter("EM tables", 4);
+            addFilter("SS tables", 5);
+            addFilter("Favorites", 8);
+            addFilter("A-Z/0-9", 7);
+            foreach (string manufacturer in Database.getAllManufacturer())
+                addFilter(manufacturer, 0);
+            foreach (string decade in Database.getAllDecades())
+                addFilter(decade, 1);
+            foreach (string group in Database.filterAlphaNumeric)
+                addFilter(group, 9);
+            filterIndex = 0;
+            playfieldPicBox.Invalidate();
+        }
+
+        /// <summary>
+        /// Adds an entry to the menu, placed in columns as it reads upright on the cabinet: the
+        /// upright view is the screen's height wide and its width high.
+        /// </summary>
+        private void addFilter(string name, int type)
+        {
+            int rows = Width / lineHeight() - 1;
+            Filter filter = new Filter();
+            filter.name = name;
+            filter.type = type;
+            filter.position = new PointF(lineHeight() + (filters.Count / rows) * Height / 4, lineHeight() / 2 + (filters.Count % rows) * lineHeight());
+            filters.Add(filter);
+        }
+
+        private int lineHeight()
+        {
+            return Math.Max(Width / 24, 1);
+        }
+
+        private void drawFilterMenu(Graphics g)
+        {
+            using (Brush shade = new SolidBrush(Color.FromArgb(200, Color.Black)))
+            using (Font font = new Font(FontFamily.GenericSansSerif, lineHeight() * 0.6f, GraphicsUnit.Pixel))
+            {
+                g.FillRectangle(shade, ClientRectangle);
+                // turn the menu like the wheel's icons, so that it reads upright on the cabinet
+                if (rotateToRight)
+                {
+                    g.TranslateTransform(0, Height);
+                    g.RotateTransform(-90);
+                }
+                else
+                {
+                    g.TranslateTransform(Width, 0);
+                    g.RotateTransform(90);
+                }
+                for (int i = 0; i < filters.Count; i++)
+                {
+                    if (i == filterIndex)
+                        g.FillRectangle(Brushes.DarkOrange, filters[i].position.X - 5, filters[i].position.Y, Height / 4 - 10, lineHeight() * 0.8f);
+                    g.DrawString(filters[i].name, font, Brushes.White, filters[i].position);
+                }
+                g.ResetTransform();
+            }
+        }
+
+        private void filterMenuKey(Keys key)
+        {
+            if (key == Keys.Left)
+                filterIndex = (filterIndex + filters.Count - 1) % filters.Count;
+            else if (key == Keys.Right)
+                filterIndex = (filterIndex + 1) % filters.Count;
+            else if (key == Keys.Enter)
+                applyFilter(filters[filterIndex]);
+            if (key == Keys.Enter || key == Keys.Up || key == Keys.Escape)
+                filters = null;
+            playfieldPicBox.Invalidate();
+        }
+
+        /// <summary>
+        /// Shows the tables that the filter finds from the first one. The database's filters
+        /// refill one shared list, so the list shown is a copy, and one that finds nothing leaves
+        /// it as it was.
+        /// </summary>
+        private void applyFilter(Filter filter)
+        {
+            List<Game> found;
+            switch (filter.type)
+            {
+                case 0: found = Database.filterManufacturer(filter.name); break;
+                case 1: found = Database.filterDecade(int.Parse(filter.name.Substring(0, filter.name.IndexOf('\'')))); break;
+                case 2: found = Database.filterVPTables(); break;
+                case 3: found = Database.filterFPTables(); break;
+                case 4: found = Database.filterEMTables(); break;
+                case 5: found = Database.filterSSTables(); break;
+                case 7:
+                    sortByYear = !sortByYear;
+                    Database.useDateSorting(sortByYear);
+                    Database.sortGames(games, sortByYear);
+                    found = games;
+                    break;
+                case 8: found = Database.filterFavorits(); break;
+                case 9: found = Database.filterByAlphaNumeric(Array.IndexOf(Database.filterAlphaNumeric, filter.name)); break;
+                default: found = Database.getAllGames(); break;
+            }
+            if (found.Count > 0)
+            {
+                games = new List<Game>(found);
+                selectedIndex = 0;
+                BigBangBar.loadAllIcons(0, games);
+                showTable();
+            }
+            Database.createCharacterList(games);
+        }
+
+        private void flyerKey(Keys key)
+        {
+            if (key == Keys.Left || key == Keys.Right)
+                Flyer.switchTable(key == Keys.Left);
+            else if (key == Keys.Down || key == Keys.Escape)
+            {
+                flyerView = false;
+                playfieldPicBox.Image = playfieldPic;
+            }
         }
     }  // end MainScreen class
 

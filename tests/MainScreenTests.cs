@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
 using Ini;
@@ -38,6 +39,126 @@ namespace PinSelect.Tests {
 				Assert.True(screen.backBox.Visible);
 				screen.backBox.Close();
 			}
+		}
+
+		static MainScreen start() {
+			Cabinet.enter();
+			MainScreen screen = new MainScreen();
+			Cabinet.show(screen);
+			return screen;
+		}
+
+		static void press(MainScreen screen, params Keys[] keys) {
+			foreach (Keys key in keys) screen.MainScreen_KeyDown(screen, new KeyEventArgs(key));
+		}
+
+		static void choose(MainScreen screen, string entry) {
+			press(screen, Keys.Up);
+			while (screen.filters[screen.filterIndex].name != entry) press(screen, Keys.Right);
+			press(screen, Keys.Enter);
+		}
+
+		static string selected(MainScreen screen) {
+			return screen.games[screen.selectedIndex].mediaName;
+		}
+
+		static void close(MainScreen screen) {
+			screen.backBox.Close();
+			screen.Close();
+		}
+
+		[Fact]
+		public void browsesRoundTheListWithTheWheelAndPictures() {
+			MainScreen screen = start();
+			press(screen, Keys.Left);
+			Assert.Equal(13, screen.selectedIndex);
+			Assert.Equal("Xenon", selected(screen));
+			press(screen, Keys.Right, Keys.Right, Keys.Right, Keys.Right);
+			Assert.Equal("Big Shot", selected(screen));
+			Assert.Null(screen.playfieldPicBox.Image);
+			Assert.Equal(new Size(10, 10), Cabinet.field<Bitmap>(typeof(BackBox), "glassPic").Size);
+			int center = Screen.PrimaryScreen.Bounds.Height / 2;
+			Assert.Equal(new[] { center + 2 * BigBangBar.spacer, center + BigBangBar.spacer, center, center - BigBangBar.spacer, center - 2 * BigBangBar.spacer },
+				Cabinet.field<List<WheelIcon>>(typeof(BigBangBar), "icons").Select(icon => icon.posY));
+			close(screen);
+		}
+
+		[Fact]
+		public void jumpsToTheFirstTableOfALetter() {
+			MainScreen screen = start();
+			press(screen, Keys.G);
+			Assert.Equal("Gorgar", selected(screen));
+			Assert.Equal(new Size(640, 400), screen.playfieldPicBox.Image.Size);
+			press(screen, Keys.Q);
+			Assert.Equal("Gorgar", selected(screen));
+			close(screen);
+		}
+
+		[Fact]
+		public void filtersShowTheirTablesFromTheFirst() {
+			MainScreen screen = start();
+			var entries = new Dictionary<string, int> { { "Visual Pinball tables", 8 }, { "Future Pinball tables", 6 }, { "EM tables", 4 },
+				{ "SS tables", 10 }, { "Favorites", 3 }, { "Bally", 7 }, { "1980's", 5 }, { "0-9", 1 }, { "All", 14 }, { "Gottlieb", 3 } };
+			foreach (var entry in entries) {
+				press(screen, Keys.Right);
+				choose(screen, entry.Key);
+				Assert.Null(screen.filters);
+				Assert.Equal(entry.Value, screen.games.Count);
+				Assert.Equal(0, screen.selectedIndex);
+			}
+			press(screen, Keys.Right);
+			choose(screen, "YZ");
+			Assert.Equal(new[] { "2001", "Big Shot", "Royal Flush" }, screen.games.Select(game => game.mediaName));
+			Assert.Equal("Big Shot", selected(screen));
+			press(screen, Keys.R);
+			Assert.Equal("Royal Flush", selected(screen));
+			close(screen);
+		}
+
+		[Fact]
+		public void theFilterMenuTurnsAndCloses() {
+			MainScreen screen = start();
+			press(screen, Keys.Up, Keys.Left);
+			Assert.Equal("YZ", screen.filters[screen.filterIndex].name);
+			screen.Refresh();
+			press(screen, Keys.Escape);
+			Assert.Null(screen.filters);
+			Assert.False(screen.IsDisposed);
+			press(screen, Keys.Up, Keys.Up);
+			Assert.Null(screen.filters);
+			close(screen);
+		}
+
+		[Fact]
+		public void switchesTheOrderBetweenNameAndYear() {
+			MainScreen screen = start();
+			choose(screen, "A-Z/0-9");
+			List<int> years = screen.games.Select(game => game.year).ToList();
+			Assert.Equal(years.OrderBy(year => year), years);
+			press(screen, Keys.G);
+			Assert.Equal("Gorgar", selected(screen));
+			choose(screen, "A-Z/0-9");
+			Assert.Equal("2001", selected(screen));
+			Assert.Equal("Addams Family", screen.games[1].mediaName);
+			close(screen);
+		}
+
+		[Fact]
+		public void showsAndPagesTheFlyers() {
+			MainScreen screen = start();
+			press(screen, Keys.A, Keys.Down);
+			Assert.False(screen.flyerView);
+			press(screen, Keys.G, Keys.Down);
+			Assert.True(screen.flyerView);
+			Assert.Equal(Screen.PrimaryScreen.Bounds.Size, screen.playfieldPicBox.Image.Size);
+			press(screen, Keys.Right);
+			Assert.Equal(1, Cabinet.field<int>(typeof(Flyer), "index"));
+			press(screen, Keys.Left, Keys.Left);
+			Assert.Equal(2, Cabinet.field<int>(typeof(Flyer), "index"));
+			press(screen, Keys.Down);
+			Assert.False(screen.flyerView);
+			Assert.Equal(new Size(640, 400), screen.playfieldPicBox.Image.Size);
+			close(screen);
 		}
 	}
 }
