@@ -6,6 +6,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using Ini;
@@ -24,6 +25,8 @@ namespace PinSelect
         internal List<Filter> filters = null;   // the filter menu's entries while it is open
         internal int filterIndex;
         internal bool flyerView = false;
+        internal Mp3Player player = new Mp3Player();
+        int volume;
 
         public MainScreen()
         {
@@ -61,7 +64,20 @@ namespace PinSelect
             Flyer.playfieldPicBox = playfieldPicBox;
             Flyer.rotateToRight = rotateToRight;
 
-            showTable();
+            Mp3Player.activatePlayer = readInt("Music", "Enabled") == 1;
+            Mp3Player.fileFolder = ini.IniReadValue("Music", "Folder");
+            Mp3Player.randomPlay = readInt("Music", "Random") == 1;
+            Mp3Player.loopMode = readInt("Music", "Loop") == 1;
+            Mp3Player.tableMusic = readInt("Music", "TableMusic") == 1;
+            volume = readInt("Music", "Volume");
+            if (!Mp3Player.tableMusic)
+                playFolder();
+        }
+
+        private void playFolder()
+        {
+            player.StartPlay();
+            player.setVolume(volume);
         }
 
         private int readInt(string section, string key)
@@ -80,8 +96,8 @@ namespace PinSelect
         }
 
         /// <summary>
-        /// Shows the selected table's playfield picture and, once the backbox is open, its
-        /// backglass. A picture that can't be loaded shows blank.
+        /// Shows the selected table's playfield picture and its backglass, and plays its music
+        /// where each table has its own. A picture that can't be loaded shows blank.
         /// </summary>
         private void showTable()
         {
@@ -100,11 +116,43 @@ namespace PinSelect
             playfieldPicBox.Invalidate();
             if (oldPic != null)
                 oldPic.Dispose();
-            if (backBox != null)
+            backBox.showPic(mediaFile(game, "BackglassImagePath"));
+            backBox.Refresh();
+            if (Mp3Player.tableMusic && Mp3Player.activatePlayer)
             {
-                backBox.showPic(mediaFile(game, "BackglassImagePath"));
-                backBox.Refresh();
+                player.Close();
+                player.Open(Mp3Player.fileFolder + game.mediaName + ".mp3");
+                player.Play(Mp3Player.loopMode);
+                player.setVolume(volume);
             }
+        }
+
+        /// <summary>
+        /// Runs the selected table in its simulator and waits for it to exit, the music stopped
+        /// and the backbox blank meanwhile.
+        /// </summary>
+        private void launch()
+        {
+            Game game = games[selectedIndex];
+            string table = ini.IniReadValue(game.pinballType, "TablePath") + game.filename;
+            ProcessStartInfo start = new ProcessStartInfo(ini.IniReadValue(game.pinballType, "Executable"));
+            start.Arguments = game.isFuturePinball ? "/open \"" + table + ".fpt\" /play /exit" : "/play -\"" + table + ".vpt\"";
+            start.UseShellExecute = false;
+            player.StopPlay();
+            backBox.showBlank();
+            backBox.Refresh();
+            try
+            {
+                using (Process simulator = Process.Start(start))
+                    simulator.WaitForExit();
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show("Can't start " + game.pinballType + ": " + e.Message, "Launch issue", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
+            if (!Mp3Player.tableMusic)
+                playFolder();
+            showTable();
         }
 
         private void MainScreen_Shown(object sender, EventArgs e)
@@ -132,7 +180,10 @@ namespace PinSelect
             else if (flyerView)
                 flyerKey(e.KeyCode);
             else if (e.KeyCode == Keys.Escape)
+            {
+                player.StopPlay();
                 Close();
+            }
             else if (games.Count == 0)
                 return;
             else if (e.KeyCode == Keys.Right || e.KeyCode == Keys.Left)
@@ -143,6 +194,8 @@ namespace PinSelect
                 openFilterMenu();
             else if (e.KeyCode == Keys.Down)
                 flyerView = Flyer.load(games[selectedIndex].mediaName);
+            else if (e.KeyCode == Keys.Enter)
+                launch();
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
@@ -31,14 +32,13 @@ namespace PinSelect.Tests {
 			IniFile ini = new IniFile(@".\PinSelect.ini");
 			ini.IniWriteValue("Visual Pinball", "Enabled", "0");
 			ini.IniWriteValue("Future Pinball", "Enabled", "0");
-			using (MainScreen screen = new MainScreen()) {
-				Cabinet.show(screen);
-				screen.Refresh();
-				Assert.Empty(screen.games);
-				Assert.Null(screen.playfieldPicBox.Image);
-				Assert.True(screen.backBox.Visible);
-				screen.backBox.Close();
-			}
+			MainScreen screen = new MainScreen();
+			Cabinet.show(screen);
+			screen.Refresh();
+			Assert.Empty(screen.games);
+			Assert.Null(screen.playfieldPicBox.Image);
+			Assert.True(screen.backBox.Visible);
+			close(screen);
 		}
 
 		static MainScreen start() {
@@ -64,7 +64,7 @@ namespace PinSelect.Tests {
 
 		static void close(MainScreen screen) {
 			screen.backBox.Close();
-			screen.Close();
+			press(screen, Keys.Escape);
 		}
 
 		[Fact]
@@ -158,6 +158,72 @@ namespace PinSelect.Tests {
 			press(screen, Keys.Down);
 			Assert.False(screen.flyerView);
 			Assert.Equal(new Size(640, 400), screen.playfieldPicBox.Image.Size);
+			close(screen);
+		}
+
+		static string[] opened() {
+			return Cabinet.log("winmm.log").Where(line => line.StartsWith("open")).ToArray();
+		}
+
+		/// <summary>
+		/// The opening of the music folder's files in the order they are listed, round again.
+		/// </summary>
+		static IEnumerable<string> folderMusic() {
+			string[] files = System.IO.Directory.GetFiles("Music/", "*.mp3", System.IO.SearchOption.AllDirectories);
+			return files.Concat(files).Select(file => "open \"" + file + "\" type mpegvideo alias MediaFile\t0");
+		}
+
+		[Fact]
+		public void launchesTheTableInItsSimulatorWhileTheMusicStops() {
+			MainScreen screen = start();
+			IniFile ini = new IniFile(@".\PinSelect.ini");
+			ini.IniWriteValue("Visual Pinball", "Executable", Cabinet.stubs + "/simulator.sh");
+			ini.IniWriteValue("Future Pinball", "Executable", Cabinet.stubs + "/simulator.sh");
+			press(screen, Keys.Enter, Keys.G, Keys.Enter);
+			Assert.Equal(new[] { "[/open][Tables/2001 (Gottlieb 1971).fpt][/play][/exit]", "[/play][-Tables/Gorgar (Williams 1979).vpt]" },
+				Cabinet.log("simulator.log"));
+			Assert.Equal(folderMusic().Take(3), opened());
+			Assert.Equal("close open play setaudio close close open play setaudio close close open play setaudio".Split(' '),
+				Cabinet.log("winmm.log").Select(line => line.Split(' ')[0]).Where(command => command != "status"));
+			close(screen);
+		}
+
+		[Fact]
+		public void playsTheMusicFolderInOrderMovingOnWhenATrackEnds() {
+			Environment.SetEnvironmentVariable("WINMM_TRACK_SECONDS", "0.2");
+			MainScreen screen = start();
+			Cabinet.waitFor(() => opened().Length >= 4);
+			Environment.SetEnvironmentVariable("WINMM_TRACK_SECONDS", null);
+			Assert.Equal(folderMusic().Take(4), opened().Take(4));
+			close(screen);
+		}
+
+		[Fact]
+		public void playsTheMusicFolderAtRandom() {
+			Cabinet.enter();
+			new IniFile(@".\PinSelect.ini").IniWriteValue("Music", "Random", "1");
+			Environment.SetEnvironmentVariable("WINMM_TRACK_SECONDS", "0.2");
+			MainScreen screen = new MainScreen();
+			Cabinet.show(screen);
+			Cabinet.waitFor(() => opened().Length >= 2);
+			Environment.SetEnvironmentVariable("WINMM_TRACK_SECONDS", null);
+			Assert.All(opened(), line => Assert.Matches("^open \"Music/(Attract Mode|Gorgar|High Score).mp3\"", line));
+			Assert.True(opened().Length >= 2);
+			close(screen);
+		}
+
+		[Fact]
+		public void tableMusicFollowsTheSelection() {
+			Cabinet.enter();
+			IniFile ini = new IniFile(@".\PinSelect.ini");
+			ini.IniWriteValue("Music", "TableMusic", "1");
+			ini.IniWriteValue("Music", "Loop", "1");
+			MainScreen screen = new MainScreen();
+			Cabinet.show(screen);
+			press(screen, Keys.G);
+			Assert.Equal(new[] { "open \"Music/2001.mp3\" type mpegvideo alias MediaFile\t275", "open \"Music/Gorgar.mp3\" type mpegvideo alias MediaFile\t0" }, opened());
+			Assert.Equal(new[] { "play MediaFile REPEAT\t0", "setaudio MediaFile volume to 800\t0" }, Cabinet.log("winmm.log").Skip(Cabinet.log("winmm.log").Length - 2));
+			Assert.True(screen.player.isPlaying());
 			close(screen);
 		}
 	}
