@@ -10,9 +10,7 @@ namespace PinSelect.Tests {
 	public class MainScreenTests {
 		[Fact]
 		public void startsOnTheStandInCabinetAndClosesOnEscape() {
-			Cabinet.enter();
-			MainScreen screen = new MainScreen();
-			Cabinet.show(screen);
+			MainScreen screen = start();
 			Assert.Equal(14, screen.games.Count);
 			Assert.Equal(0, screen.selectedIndex);
 			Assert.Equal("2001", screen.games[0].mediaName);
@@ -28,12 +26,7 @@ namespace PinSelect.Tests {
 
 		[Fact]
 		public void opensWithoutWheelWhenNoTableIsLoaded() {
-			Cabinet.enter();
-			IniFile ini = new IniFile(@".\PinSelect.ini");
-			ini.IniWriteValue("Visual Pinball", "Enabled", "0");
-			ini.IniWriteValue("Future Pinball", "Enabled", "0");
-			MainScreen screen = new MainScreen();
-			Cabinet.show(screen);
+			MainScreen screen = start("Visual Pinball", "Enabled", "0", "Future Pinball", "Enabled", "0");
 			screen.Refresh();
 			Assert.Empty(screen.games);
 			Assert.Null(screen.playfieldPicBox.Image);
@@ -41,8 +34,14 @@ namespace PinSelect.Tests {
 			close(screen);
 		}
 
-		static MainScreen start() {
+		/// <summary>
+		/// Opens the main screen on a fresh cabinet whose settings are first changed as given:
+		/// section, key and value, in threes.
+		/// </summary>
+		static MainScreen start(params string[] settings) {
 			Cabinet.enter();
+			IniFile ini = new IniFile(@".\PinSelect.ini");
+			for (int i = 0; i < settings.Length; i += 3) ini.IniWriteValue(settings[i], settings[i + 1], settings[i + 2]);
 			MainScreen screen = new MainScreen();
 			Cabinet.show(screen);
 			return screen;
@@ -200,11 +199,8 @@ namespace PinSelect.Tests {
 
 		[Fact]
 		public void playsTheMusicFolderAtRandom() {
-			Cabinet.enter();
-			new IniFile(@".\PinSelect.ini").IniWriteValue("Music", "Random", "1");
 			Environment.SetEnvironmentVariable("WINMM_TRACK_SECONDS", "0.2");
-			MainScreen screen = new MainScreen();
-			Cabinet.show(screen);
+			MainScreen screen = start("Music", "Random", "1");
 			Cabinet.waitFor(() => opened().Length >= 2);
 			Environment.SetEnvironmentVariable("WINMM_TRACK_SECONDS", null);
 			Assert.All(opened(), line => Assert.Matches("^open \"Music/(Attract Mode|Gorgar|High Score).mp3\"", line));
@@ -214,12 +210,7 @@ namespace PinSelect.Tests {
 
 		[Fact]
 		public void tableMusicFollowsTheSelection() {
-			Cabinet.enter();
-			IniFile ini = new IniFile(@".\PinSelect.ini");
-			ini.IniWriteValue("Music", "TableMusic", "1");
-			ini.IniWriteValue("Music", "Loop", "1");
-			MainScreen screen = new MainScreen();
-			Cabinet.show(screen);
+			MainScreen screen = start("Music", "TableMusic", "1", "Music", "Loop", "1");
 			press(screen, Keys.G);
 			Assert.Equal(new[] { "open \"Music/2001.mp3\" type mpegvideo alias MediaFile\t275", "open \"Music/Gorgar.mp3\" type mpegvideo alias MediaFile\t0" }, opened());
 			Assert.Equal(new[] { "play MediaFile REPEAT\t0", "setaudio MediaFile volume to 800\t0" }, Cabinet.log("winmm.log").Skip(Cabinet.log("winmm.log").Length - 2));
