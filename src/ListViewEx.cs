@@ -52,14 +52,24 @@ namespace PinSelect {
 		private void clickCell(Point location) {
 			ListViewItem item = GetItemAt(location.X, location.Y);
 			if (item == null || SubItemClicked == null) return;
-			int x = item.GetBounds(ItemBoundsPortion.Entire).X;
 			for (int column = 0; column < Columns.Count; column++) {
-				x += Columns[column].Width;
-				if (location.X < x) {
+				if (location.X < cellBounds(item, column).Right) {
 					SubItemClicked(this, new SubItemEventArgs(item, column));
 					return;
 				}
 			}
+		}
+
+		/// <summary>
+		/// The cell of a row in a column, in the list's client coordinates.
+		/// </summary>
+		private Rectangle cellBounds(ListViewItem item, int column) {
+			Rectangle cell = item.GetBounds(ItemBoundsPortion.Entire);
+			for (int i = 0; i < column; i++) {
+				cell.X += Columns[i].Width;
+			}
+			cell.Width = Columns[column].Width;
+			return cell;
 		}
 
 		/// <summary>
@@ -68,12 +78,7 @@ namespace PinSelect {
 		/// </summary>
 		public void StartEditing(Control c, ListViewItem item, int subItem) {
 			EndEditing(true);
-			Rectangle cell = item.GetBounds(ItemBoundsPortion.Entire);
-			for (int column = 0; column < subItem; column++) {
-				cell.X += Columns[column].Width;
-			}
-			cell.Width = Columns[subItem].Width;
-			c.Bounds = c.Parent.RectangleToClient(RectangleToScreen(cell));
+			c.Bounds = c.Parent.RectangleToClient(RectangleToScreen(cellBounds(item, subItem)));
 			c.Text = item.SubItems[subItem].Text;
 			c.Visible = true;
 			c.BringToFront();
