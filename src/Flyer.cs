@@ -72,7 +72,7 @@ namespace PinSelect {
 			int destHeight = (int)(sourceHeight * nPercent);
 
 			Bitmap bmPhoto = new Bitmap(Width, Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
-			bmPhoto.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution);
+			if (imgPhoto.HorizontalResolution > 0) bmPhoto.SetResolution(imgPhoto.HorizontalResolution, imgPhoto.VerticalResolution); /* a JPEG without a density unit has none under Mono */
 
 			Graphics grPhoto = Graphics.FromImage(bmPhoto);
 			grPhoto.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
@@ -99,7 +99,8 @@ namespace PinSelect {
 				index++;
 				if (index > maxIndex) index = 0;
 			}
-			showImage(index);
+			if (filenames[index] == "") switchTable(toTheLeft); /* skip a missing page */
+			else showImage(index);
 		}
 	}
 }

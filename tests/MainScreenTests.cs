@@ -157,6 +157,12 @@ namespace PinSelect.Tests {
 			press(screen, Keys.Down);
 			Assert.False(screen.flyerView);
 			Assert.Equal(new Size(640, 400), screen.playfieldPicBox.Image.Size);
+			/* Xenon has a front and an inside3 page, the latter saved without a density unit */
+			press(screen, Keys.X, Keys.Down, Keys.Right);
+			Assert.Equal(3, Cabinet.field<int>(typeof(Flyer), "index"));
+			Assert.Equal(Screen.PrimaryScreen.Bounds.Size, screen.playfieldPicBox.Image.Size);
+			press(screen, Keys.Right, Keys.Left, Keys.Left);
+			Assert.Equal(0, Cabinet.field<int>(typeof(Flyer), "index"));
 			close(screen);
 		}
 
