@@ -335,6 +335,7 @@ namespace PinSelect {
 				new_icons.Add(newIcon);
 
 				// replace vector with updated icons
+				icons[0].dispose();
 				icons.Clear();
 				icons = new_icons;
 			}
@@ -365,6 +366,7 @@ namespace PinSelect {
 				new_icons[0].scale = NORMAL_SCALE;
 
 				// replace vector with updated icons
+				icons[icons.Count-1].dispose();
 				icons.Clear();
 				icons = new_icons;
 			}

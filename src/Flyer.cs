@@ -85,8 +85,7 @@ namespace PinSelect {
 		private static void showImage(int _idx) {
 			if (_idx < 0 || _idx > maxIndex) return; /* do not run outside of image range */
 			if (image != null) image.Dispose();
-			image = new Bitmap(filenames[_idx]);
-			image = fixSize(image, screenHeight, screenWidth);
+			using (Bitmap raw = new Bitmap(filenames[_idx])) image = fixSize(raw, screenHeight, screenWidth);
 			playfieldPicBox.Image = image;
 			if (rotateToRight) playfieldPicBox.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
 			else playfieldPicBox.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);

@@ -34,7 +34,8 @@ namespace PinSelect {
 				} else {
 					icon = flip(raw, true, false);
 				}
-                icon = fixSize(icon, MAX_WIDTH, MAX_HEIGHT);
+				raw.Dispose();
+                using (Bitmap flipped = icon) icon = fixSize(flipped, MAX_WIDTH, MAX_HEIGHT);
 				iconWidth = icon.Width;
 				iconHeight = icon.Height;
 				return true;
@@ -66,6 +67,7 @@ namespace PinSelect {
 			}
 
 			srcData.UnlockBitmap();
+			srcData.Dispose(); /* the copy of the source */
 			destData.UnlockBitmap();
 
 
