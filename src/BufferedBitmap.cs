@@ -13,7 +13,7 @@ namespace PinSelect
 	{
 		Bitmap bitmap;
 
-		int width;
+		int stride;
 		BitmapData bitmapData = null;
         unsafe byte* pBase = null;
         PixelFormat pixelFormat = PixelFormat.Format32bppArgb;
@@ -58,7 +58,7 @@ namespace PinSelect
 
         /// <summary>
         /// Locks the whole image in 32bpp ARGB layout, whatever format the bitmap was created with,
-        /// and stores the row stride in width.
+        /// and stores the row stride.
         /// </summary>
         public unsafe void LockBitmap()
         {
@@ -71,14 +71,13 @@ namespace PinSelect
 
             bitmapData = bitmap.LockBits(bounds, ImageLockMode.ReadWrite, pixelFormat);
 
-            width = bitmapData.Stride;
+            stride = bitmapData.Stride;
             pBase = (byte*)bitmapData.Scan0.ToPointer();
         }
 
         public unsafe PixelData GetPixel(int x, int y)
         {
-            PixelData returnValue = *PixelAt(x, y);
-            return returnValue;
+            return *PixelAt(x, y);
         }
 
         public unsafe void SetPixel(int x, int y, PixelData colour)
@@ -101,7 +100,7 @@ namespace PinSelect
         /// </summary>
         public unsafe PixelData* PixelAt(int x, int y)
         {
-            return (PixelData*)(pBase + y * width + x * sizeof(Int32));
+            return (PixelData*)(pBase + y * stride + x * sizeof(Int32));
         }
 
 
