@@ -112,13 +112,13 @@ namespace PinSelect {
 			int h = (int)(iconHeight * scale);
 			int x = posX - (w / 2);
 			int y = posY - (h / 2);
-			int ds = 15;
-			int dx = -15;
+			int dx = 15;
+			int dy = -15;
 			if(playfieldRotation != RotateFlipType.Rotate180FlipNone) {
-				ds = -15;
-				dx = 15;
+				dx = -15;
+				dy = 15;
 			}
-			Rectangle shadowRect = new Rectangle(x+ds,y+dx,w,h);
+			Rectangle shadowRect = new Rectangle(x+dx,y+dy,w,h);
 			Rectangle drawRect = new Rectangle(x,y,w,h);
 			imageAttributes.SetColorMatrix(shadowColorMatrix, System.Drawing.Imaging.ColorMatrixFlag.Default, System.Drawing.Imaging.ColorAdjustType.Bitmap);
 			g.DrawImage(icon, shadowRect, 0, 0, iconWidth, iconHeight, System.Drawing.GraphicsUnit.Pixel, imageAttributes);
