@@ -24,11 +24,11 @@ namespace PinSelect {
 			// Initialize ListView
 			//
 			this.SuspendLayout();
-			this.gameListView.Anchor = ((AnchorStyles)(AnchorStyles.Bottom 
-				| AnchorStyles.Left));
-			this.gameListView.Anchor = ((AnchorStyles)(((AnchorStyles.Top | AnchorStyles.Bottom) 
-				| AnchorStyles.Left) 
-				| AnchorStyles.Right));
+			this.gameListView.Anchor = AnchorStyles.Bottom 
+				| AnchorStyles.Left;
+			this.gameListView.Anchor = AnchorStyles.Top | AnchorStyles.Bottom 
+				| AnchorStyles.Left 
+				| AnchorStyles.Right;
 			this.gameListView.Location = new Point(12, 12);
 			this.gameListView.Size = new Size(730, 418);
 			this.gameListView.TabIndex = 2;
@@ -87,7 +87,7 @@ namespace PinSelect {
 			this.gameListView.MouseUp +=
 				new MouseEventHandler(gameListView_MouseUp);
 			this.gameListView.ItemCheck += 
-				new ItemCheckEventHandler(gameListView_DoubleClick);
+				new ItemCheckEventHandler(gameListView_ItemCheck);
 			this.gameListView.SubItemEndEditing += 
 				new SubItemEndEditingEventHandler(gameListView_SubItemEndEditing);
 			this.gameListView.ColumnClick +=
@@ -193,7 +193,7 @@ namespace PinSelect {
 		/// </summary>
 		/// <param name="sender">Object that sent the event.</param>
 		/// <param name="e">Event arguments.</param>
-		private void gameListView_DoubleClick(object sender, ItemCheckEventArgs e) {
+		private void gameListView_ItemCheck(object sender, ItemCheckEventArgs e) {
 			if (inhibitAutoCheck == true) {
 				e.NewValue = e.CurrentValue;
 			}
