@@ -90,7 +90,7 @@ namespace PinSelect {
 			if (rotateToRight) playfieldPicBox.Image.RotateFlip(RotateFlipType.Rotate270FlipNone);
 			else playfieldPicBox.Image.RotateFlip(RotateFlipType.Rotate90FlipNone);
 		}
-		public static void switchTable(bool toTheLeft) {
+		public static void switchPage(bool toTheLeft) {
 			if (toTheLeft) {
 				index--;
 				if (index < 0) index = maxIndex;
@@ -98,7 +98,7 @@ namespace PinSelect {
 				index++;
 				if (index > maxIndex) index = 0;
 			}
-			if (filenames[index] == "") switchTable(toTheLeft); /* skip a missing page */
+			if (filenames[index] == "") switchPage(toTheLeft); /* skip a missing page */
 			else showImage(index);
 		}
 	}

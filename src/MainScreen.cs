@@ -340,7 +340,7 @@ namespace PinSelect
         private void flyerKey(Keys key)
         {
             if (key == Keys.Left || key == Keys.Right)
-                Flyer.switchTable(key == Keys.Left);
+                Flyer.switchPage(key == Keys.Left);
             else if (key == Keys.Down || key == Keys.Escape)
             {
                 flyerView = false;
