@@ -53,10 +53,10 @@ namespace PinSelect
             Screen[] screens = Screen.AllScreens;
             if (screens.Length > 1 && screenNumber < screens.Length)
             {
-                startX = screens[PinSelect.BackBox.screenNumber].Bounds.Left;    // 0 = Main Screen, 1 = Second Screen
-                startY = screens[PinSelect.BackBox.screenNumber].Bounds.Top;
-                glassWidth = screens[PinSelect.BackBox.screenNumber].Bounds.Width;
-                glassHeight = screens[PinSelect.BackBox.screenNumber].Bounds.Height;
+                startX = screens[screenNumber].Bounds.Left;    // 0 = Main Screen, 1 = Second Screen
+                startY = screens[screenNumber].Bounds.Top;
+                glassWidth = screens[screenNumber].Bounds.Width;
+                glassHeight = screens[screenNumber].Bounds.Height;
                 Location = new Point(startX, startY);
             }
             else

@@ -131,7 +131,7 @@ namespace PinSelect {
 			}
 
 			// scale icons according to bar texture width
-			float ratio = 400.0f / (float)(barTextureWidth);
+			float ratio = 400.0f / barTextureWidth;
 
 			NORMAL_SCALE /= ratio;
 			SELECTION_SCALE /= ratio;
